@@ -23,6 +23,7 @@ public class Game
     public Spawner spawner;
     public HealthSlider healthSlider;
     public AudioSource click;
+    public LineRenderer band;
 
     public Game()
     {
@@ -128,12 +129,13 @@ public class Game
         pouch.transform.position = new Vector3(0f, 0f, 0.6f);
         Add<Rigidbody>(pouch, new { isKinematic = true, useGravity = false });
         Add<Collider>(pouch);
-        Spring spring = Add<Spring>(pouch, new { springJoints = new List<SpringJoint>(), holder, strength = 30f, damper = 2f, timer = 1f });
+        Spring spring = Add<Spring>(pouch, new { springJoints = new List<SpringJoint>(), holder, strength = 30f, damper = 6f, timer = 1f });
         Controls controls = Add<Controls>(pouch, new { stones = stone, distance = 10.6f, holder, stone = Make("Stone", pouch.transform), stretch = Add<AudioSource>(pouch), release = Add<AudioSource>(pouch) });
         foreach (string end in new[] { "H_Left", "H_Right" })
         {
-            GameObject band = Make("Band " + end);
-            Add<RubberBand>(band, new { lineRenderer = Add<LineRenderer>(band), startPos = holder.transform.Find(end), endPos = pouch.transform });
+            GameObject line = Make("Band " + end);
+            band = Add<LineRenderer>(line);
+            Add<RubberBand>(line, new { lineRenderer = band, startPos = holder.transform.Find(end), endPos = pouch.transform });
         }
 
         //The game controller
@@ -388,6 +390,33 @@ public class Game
         }
         s.AppendLine("music: " + (audioManager.musicActive ? "on" : "off") + ", icon " + Icon(optionPanel, "Music") + ", " + (controller.GetComponent<AudioSource>().isPlaying ? "playing" : "silent")
             + "; sound: " + (audioManager.soundActive ? "on" : "off") + ", icon " + Icon(optionPanel, "Sound"));
+        List<string> sounds = new List<string>();
+        foreach ((GameObject go, string names) in new[] { (controller, "music click"), (pouch, "stretch release") })
+        {
+            AudioSource[] sources = go.GetComponents<AudioSource>();
+            for (int i = 0; i < sources.Length; i++)
+            {
+                if (sources[i].isPlaying)
+                {
+                    sounds.Add(names.Split(' ')[i]);
+                }
+            }
+        }
+        foreach (GameObject go in GameObject.FindGameObjectsWithTag("Destory"))
+        {
+            if (go.GetComponent<AudioSource>() && go.GetComponent<AudioSource>().isPlaying)
+            {
+                sounds.Add("pop");
+            }
+        }
+        foreach (GameObject go in GameObject.FindGameObjectsWithTag("Birds"))
+        {
+            if (go.GetComponents<AudioSource>()[1].isPlaying)
+            {
+                sounds.Add("bird hit");
+            }
+        }
+        s.AppendLine("sounds playing: " + (sounds.Count == 0 ? "none" : string.Join(", ", sounds)));
         if (statsPanel.activeInHierarchy)
         {
             s.AppendLine("stats: high score " + Texts(statsPanel, "High Score") + ", total score " + Texts(statsPanel, "Total Score") + ", balloons " + Texts(statsPanel, "Balloons")
@@ -403,7 +432,7 @@ public class Game
         }
         if (ui.activeSelf)
         {
-            s.AppendLine("score: " + Texts(ui, "Score") + "; health: " + healthSlider.GetComponent<Slider>().value.ToString("0.0") + "/" + healthSlider.startHealth
+            s.AppendLine("score: " + Texts(ui, "Score") + "; difficulty " + spawner.difficulties[spawner.index].index + "; health: " + healthSlider.GetComponent<Slider>().value.ToString("0.0") + "/" + healthSlider.startHealth
                 + (healthSlider.GetComponentInChildren<Animator>().GetBool("Alert") ? " ALERT" : "") + "; power-up: " + Texts(ui, "PowerUp"));
             for (int i = 1; i <= 5; i++)
             {
@@ -413,23 +442,24 @@ public class Game
                     s.AppendLine("cooldown " + i + ": " + icon.GetComponentInChildren<Image>().fillAmount.ToString("0.00"));
                 }
             }
+            s.AppendLine("slingshot: pouch " + At(pouch.transform.position) + ", band to " + At(band.GetPosition(1)));
             List<string> things = new List<string>();
             foreach (GameObject stone in GameObject.FindGameObjectsWithTag("Throwables"))
             {
-                things.Add("stone " + At(stone));
+                things.Add("stone " + At(stone.transform.position));
             }
             foreach (GameObject go in GameObject.FindGameObjectsWithTag("Balloons"))
             {
                 Balloon b = go.GetComponent<Balloon>();
-                things.Add("balloon " + go.GetComponent<Renderer>().material.name + " +" + b.points + (b.power > 0 ? " power " + b.power : "") + " " + At(go));
+                things.Add("balloon " + go.GetComponent<Renderer>().material.name + " +" + b.points + (b.power > 0 ? " power " + b.power : "") + " " + At(go.transform.position));
             }
             foreach (GameObject go in GameObject.FindGameObjectsWithTag("Birds"))
             {
-                things.Add("bird " + ((go.transform.rotation * Vector3.up).y < 0f ? "falling " : "") + At(go) + (go.GetComponent<AudioSource>().isPlaying ? " calling" : ""));
+                things.Add("bird " + ((go.transform.rotation * Vector3.up).y < 0f ? "falling " : "") + At(go.transform.position) + (go.GetComponent<AudioSource>().isPlaying ? " calling" : ""));
             }
             foreach (GameObject go in GameObject.FindGameObjectsWithTag("Destory"))
             {
-                things.Add(go.GetComponent<TextMesh>() ? "text \"" + go.GetComponent<TextMesh>().text + "\" " + At(go) : "pop " + At(go));
+                things.Add(go.GetComponent<TextMesh>() ? "text \"" + go.GetComponent<TextMesh>().text + "\" " + At(go.transform.position) : "pop " + At(go.transform.position));
             }
             s.AppendLine("in play: " + (things.Count == 0 ? "nothing" : string.Join(", ", things)));
         }
@@ -454,9 +484,9 @@ public class Game
         return panel.transform.Find(child).GetComponent<Image>().sprite.name;
     }
 
-    private static string At(GameObject go)
+    private static string At(Vector3 position)
     {
-        Vector3 point = Camera.main.WorldToScreenPoint(go.transform.position);
+        Vector3 point = Camera.main.WorldToScreenPoint(position);
         return "(" + (int)point.x + ", " + (int)point.y + ")";
     }
 }

@@ -117,6 +117,11 @@ namespace UnityEngine
             return null;
         }
 
+        public T[] GetComponents<T>() where T : Component
+        {
+            return components.FindAll(component => component is T).ConvertAll(component => (T)component).ToArray();
+        }
+
         //The object itself first, then its children in order
         public T GetComponentInChildren<T>() where T : Component
         {
