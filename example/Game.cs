@@ -109,7 +109,7 @@ public class Game
         Add<Animator>(Make("Alert", health.transform));
         healthSlider = Add<HealthSlider>(health, new { overCanvas = over, startHealth = 100f });
         GameObject power = Make("Power", ui.transform, "Power");
-        PowerCool powerCool = Add<PowerCool>(power, new { multiplierCooldown = Cool(1), slowMotionCooldown = Cool(2), timerCooldown = Cool(4), fastRateCooldown = Cool(5), powerActive = new List<GameObject>() });
+        PowerCool powerCool = Add<PowerCool>(power, new { multiplierCooldown = Cool(1), slowMotionCooldown = Cool(2), balloonScreenCooldown = Cool(3), timerCooldown = Cool(4), fastRateCooldown = Cool(5), powerActive = new List<GameObject>() });
         GameObject powerUp = Make("PowerUp", ui.transform);
         Text powerUpText = Add<Text>(powerUp);
         Add<Animator>(powerUp);

@@ -13,6 +13,8 @@ public class PowerCool : MonoBehaviour
     private GameObject slowMotionCooldown;
     [SerializeField]
     private GameObject timerCooldown;
+    [SerializeField]
+    private GameObject balloonScreenCooldown;
 
     [SerializeField]
     private List<GameObject> powerActive;
@@ -39,6 +41,9 @@ public class PowerCool : MonoBehaviour
         }else if(pIndex == 2)
         {
             temp = Instantiate(slowMotionCooldown, transform);
+        }else if(pIndex == 3)
+        {
+            temp = Instantiate(balloonScreenCooldown, transform);
         }else if(pIndex == 4)
         {
             temp = Instantiate(timerCooldown, transform);

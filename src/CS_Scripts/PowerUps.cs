@@ -198,6 +198,17 @@ public class PowerUps : MonoBehaviour
     {
         if (balloonScreen)
         {
+            //To spawn a balloon of the balloon screen where the spawner spawns its balloons
+            Vector3 spawn = new Vector3(Random.Range(spawner.bloonX.x, spawner.bloonX.y), Random.Range(spawner.bloonY.x, spawner.bloonY.y), Random.Range(spawner.bloonZ.x, spawner.bloonZ.y));
+            GameObject temp = Instantiate(balloons.balloon, spawn, Quaternion.identity);
+
+            temp.GetComponent<Balloon>().speed = balloons.speed;
+            temp.GetComponent<Balloon>().points = balloons.points;
+            temp.GetComponent<Balloon>().bPoints = balloons.bPoints;
+            temp.GetComponent<Balloon>().power = balloons.powerUps;
+            temp.GetComponent<Balloon>().max = spawner.gameView[2].transform.position.y + 5;
+            temp.GetComponent<Renderer>().material = balloons.mat;
+
             StartCoroutine("BalloonTimeGap");
         }
     }

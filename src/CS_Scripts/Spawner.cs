@@ -36,7 +36,7 @@ public class Spawner : MonoBehaviour
     public int index;
 
     [SerializeField]
-    private GameView[] gameView;
+    public GameView[] gameView;
     private bool gotView;
 
     void Awake()
