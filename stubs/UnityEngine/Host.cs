@@ -18,7 +18,6 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
         Ended
     }
 

@@ -52,7 +52,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public Material material;
-        public bool isVisible { get; private set; }
+        private bool visible;
 
         //OnBecameInvisible once, when it leaves the main camera's view
         internal override void Tick()
@@ -63,12 +63,12 @@ namespace UnityEngine
                 return;
             }
             Vector3 point = camera.WorldToScreenPoint(transform.position);
-            bool visible = point.z > 0f && point.x >= 0f && point.x <= camera.pixelWidth && point.y >= 0f && point.y <= camera.pixelHeight;
-            if (isVisible && !visible)
+            bool seen = point.z > 0f && point.x >= 0f && point.x <= camera.pixelWidth && point.y >= 0f && point.y <= camera.pixelHeight;
+            if (visible && !seen)
             {
                 gameObject.SendMessage("OnBecameInvisible");
             }
-            isVisible = visible;
+            visible = seen;
         }
     }
 
