@@ -250,9 +250,9 @@ public class Game
         string command = words.Length > 0 ? words[0] : "";
         float[] numbers = Array.ConvertAll(words, word => float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out float number) ? number : float.NaN);
         GameObject panel = command == "options" ? optionPanel : command == "credits" ? creditsPanel : command == "stats" ? statsPanel : command == "achievements" ? achievementsPanel : null;
-        if (command == "show")
+        if (command == "show" || command == "")
         {
-            return Show();
+            return command == "" ? "" : Show();
         }
         if ((command == "drag" || command == "touch") && numbers.Length == 5 && Array.TrueForAll(numbers[1..], n => !float.IsNaN(n)))
         {
