@@ -63,9 +63,10 @@ namespace UnityEngine
                 Physics.Step(Time.deltaTime);
             }
             Send("Update");
+            Camera camera = Camera.main;
             foreach (Component component in All<Component>())
             {
-                component.Tick();
+                component.Tick(camera);
             }
             Step(false);
             Step(true);

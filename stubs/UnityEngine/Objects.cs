@@ -179,8 +179,8 @@ namespace UnityEngine
         {
         }
 
-        //Once a frame, for the engine's own components
-        internal virtual void Tick()
+        //Once a frame, for the engine's own components, with the frame's main camera
+        internal virtual void Tick(Camera camera)
         {
         }
     }

@@ -55,9 +55,8 @@ namespace UnityEngine
         private bool visible;
 
         //OnBecameInvisible once, when it leaves the main camera's view
-        internal override void Tick()
+        internal override void Tick(Camera camera)
         {
-            Camera camera = Camera.main;
             if (camera == null)
             {
                 return;
@@ -159,7 +158,7 @@ namespace UnityEngine
             state = stateName;
         }
 
-        internal override void Tick()
+        internal override void Tick(Camera camera)
         {
             if (clipEvent != null && clipTime < clipLength)
             {
