@@ -340,7 +340,7 @@ public class GameTests
     }
 
     [Fact]
-    public void BalloonsArePickedByProbability()
+    public void BalloonsAndBirdsArePickedByProbability()
     {
         Game game = Round();
         game.spawner.canSpawnBloons = true;
@@ -350,6 +350,24 @@ public class GameTests
         float plain = System.Array.FindAll(balloons, b => b.GetComponent<Balloon>().power == 0).Length / (float)balloons.Length;
         Assert.True(balloons.Length > 120);
         Assert.InRange(plain, 0.55f, 0.85f);
+        //A kind with probability 0 never comes
+        foreach (GameObject temp in balloons)
+        {
+            Object.Destroy(temp);
+        }
+        foreach (Balloons kind in game.spawner.difficulties[0].balloons)
+        {
+            kind.probability = kind.powerUps == 0 ? 1 : 0;
+        }
+        game.spawner.difficulties[0].birds[0].probability = 0;
+        game.spawner.difficulties[0].birds[1].probability = 1;
+        game.spawner.difficulties[0].birdTimer = 0.02f;
+        game.spawner.canSpawnBird = true;
+        game.Run("wait 1");
+        Assert.NotEmpty(Find("Balloons"));
+        Assert.All(Find("Balloons"), b => Assert.Equal(0, b.GetComponent<Balloon>().power));
+        Assert.NotEmpty(Find("Birds"));
+        Assert.All(Find("Birds"), b => Assert.Equal(game.spawner.difficulties[0].birds[1].speed, b.GetComponent<Bird>().speed));
     }
 
     [Fact]

@@ -194,7 +194,7 @@ public class Spawner : MonoBehaviour
 
         for (int i = 0; i < difficulties[index].balloons.Length; i++)
         {
-            if (Random.Range(0, possType) <= difficulties[index].balloons[i].probability)
+            if (Random.Range(0, possType) < difficulties[index].balloons[i].probability)
             {
                 randMat = Random.Range(0, loonsMaterial.Length);
                 Vector3 spawn = new Vector3(Random.Range(bloonX.x, bloonX.y), Random.Range(bloonY.x, bloonY.y), Random.Range(bloonZ.x, bloonZ.y));
@@ -240,7 +240,7 @@ public class Spawner : MonoBehaviour
         //A script to spawn birds, changes randomly to a bird in the spawner script
         for (int i = 0; i < difficulties[index].birds.Length; i++)
         {
-            if (Random.Range(0, possType) <= difficulties[index].birds[i].probability)
+            if (Random.Range(0, possType) < difficulties[index].birds[i].probability)
             {
                 if (Random.Range(0, 2) == 0)
                 {
