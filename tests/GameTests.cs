@@ -302,6 +302,20 @@ public class GameTests
         Assert.Equal(1f, game.powerUps.slowed);
         game.Run("wait 1");
         Assert.True(balloon.transform.position.y > 1f);
+        float birdTimer = game.spawner.difficulties[0].birdTimer;
+        game.powerUps.slowSpeed = 0.5f;
+        Place(game, 2);
+        Throw(game);
+        game.Run("wait 1");
+        Assert.Equal(birdTimer * 50f, game.spawner.difficulties[0].birdTimer);
+        game.Run("wait 5");
+        Assert.Equal(birdTimer, game.spawner.difficulties[0].birdTimer);
+        //The next difficulty starts while the balloonza lasts
+        Place(game, 5);
+        Throw(game);
+        game.gameManager.score = 30;
+        game.Run("wait 5");
+        Assert.Equal(bloonTimer, game.spawner.difficulties[0].bloonTimer);
     }
 
     [Fact]
@@ -450,8 +464,19 @@ public class GameTests
         Throw(game);
         GameOver(game);
         game.Run("retry");
+        //A balloonza and a slow motion in the next difficulty
+        game.gameManager.score = 30;
+        game.powerUps.slowSpeed = 0.5f;
+        float bloonTimer = game.spawner.difficulties[1].bloonTimer;
+        float birdTimer = game.spawner.difficulties[1].birdTimer;
+        Place(game, 5);
+        Throw(game);
+        Place(game, 2);
+        Throw(game);
         game.Run("pause");
         game.Run("home");
+        Assert.Equal(bloonTimer, game.spawner.difficulties[1].bloonTimer);
+        Assert.Equal(birdTimer, game.spawner.difficulties[1].birdTimer);
         foreach (string tag in new[] { "Balloons", "Birds", "Throwables", "Destory" })
         {
             Assert.Empty(Find(tag));

@@ -26,6 +26,8 @@ public class PowerUps : MonoBehaviour
     public float localSMTimer;
     [HideInInspector]
     public float slowed;
+    private float birdRate;
+    private int birdIndex;
 
     [Header("Balloon Screen")]
     public bool balloonScreen;
@@ -51,6 +53,7 @@ public class PowerUps : MonoBehaviour
     [HideInInspector]
     public float localFRimer;
     private float localSpawnRate;
+    private int spawnIndex;
 
     private GameManager gameManager;
     private Spawner spawner;
@@ -96,12 +99,19 @@ public class PowerUps : MonoBehaviour
         {
             localSMTimer -= Time.deltaTime;
 
-            spawner.difficulties[spawner.index].birdTimer *= (slowSpeed * 100f);
+            //To slow the bird timer once, as the slow motion starts
+            if (slowed == 1)
+            {
+                birdRate = spawner.difficulties[spawner.index].birdTimer;
+                birdIndex = spawner.index;
+                spawner.difficulties[spawner.index].birdTimer *= (slowSpeed * 100f);
+            }
         }
 
         if (localSMTimer <= 0)
         {
             slowMotion = false; 
+            spawner.difficulties[birdIndex].birdTimer = birdRate;
             SlowMotionDisable();
             localSMTimer = slowMotionTimer;
             powerCool.DestoryCool(2);
@@ -156,7 +166,7 @@ public class PowerUps : MonoBehaviour
         if (localFRimer <= 0)
         {
             fastRate = false;
-            spawner.difficulties[spawner.index].bloonTimer = localSpawnRate;
+            spawner.difficulties[spawnIndex].bloonTimer = localSpawnRate;
             localFRimer = fastRateTimer;
             powerCool.DestoryCool(5);
         }
@@ -238,6 +248,7 @@ public class PowerUps : MonoBehaviour
         if(spawner.difficulties[spawner.index].bloonTimer != spawnRate)
         {
             localSpawnRate = spawner.difficulties[spawner.index].bloonTimer;
+            spawnIndex = spawner.index;
         }
         spawner.difficulties[spawner.index].bloonTimer = spawnRate;
     }
@@ -253,6 +264,15 @@ public class PowerUps : MonoBehaviour
 
     public void ResetPower()
     {
+        //To give back the timers that the slow motion and the balloonza changed
+        if (slowMotion && slowed != 1)
+        {
+            spawner.difficulties[birdIndex].birdTimer = birdRate;
+        }
+        if (fastRate)
+        {
+            spawner.difficulties[spawnIndex].bloonTimer = localSpawnRate;
+        }
         localSMTimer = slowMotionTimer;
         localTSimer = timerStopTimer;
         localSoTimer = multiplierTimer;
