@@ -5,7 +5,7 @@ public class AdsManager : MonoBehaviour
 {
     private GameManager gameManager;
 
-    private bool r;
+    private bool rewarded;
     // Start is called before the first frame update
     void Start()
     {
@@ -34,17 +34,17 @@ public class AdsManager : MonoBehaviour
         switch (result)
         {
             case ShowResult.Finished:
-                r = true;
+                rewarded = true;
                 break;
             case ShowResult.Skipped:
-                r = false;
+                rewarded = false;
                 break;
             case ShowResult.Failed:
-                r = false;
+                rewarded = false;
                 break;
             default:
                 break;
         }
-        gameManager.rewardAd = r;
+        gameManager.rewardAd = rewarded;
     }
 }

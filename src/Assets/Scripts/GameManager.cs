@@ -26,7 +26,7 @@ public class GameManager : MonoBehaviour
     public bool ad;
 
     [SerializeField] private RectTransform menu;
-    private int c; //1 = Pause, 2 = Start, else = Do Nothing
+    private int command; //1 = Pause, 2 = Start, else = Do Nothing
     private bool started = false;
     private Achievement achievement;
     private AdsManager adsManager;
@@ -67,13 +67,13 @@ public class GameManager : MonoBehaviour
         }
 
         //StopGame
-        if (c == 1 && gameStage.stage == 1)
+        if (command == 1 && gameStage.stage == 1)
         {
             StopGame();
         }
 
         //StartGame
-        if (c == 2 && gameStage.stage == 2)
+        if (command == 2 && gameStage.stage == 2)
         {
             StartGame();
         }
@@ -152,7 +152,7 @@ public class GameManager : MonoBehaviour
                 {
                     scripts[i].GetComponent<HealthSlider>().enabled = true;
                 }
-                c = 3;
+                command = 3;
             }
         }
     }
@@ -223,7 +223,7 @@ public class GameManager : MonoBehaviour
         }
         score = 0;
         started = true;
-        c = 3;
+        command = 3;
         retry.SetActive(true);
     }
 
@@ -239,10 +239,10 @@ public class GameManager : MonoBehaviour
     public void Starts()
     {
         statsValue[4]++;
-        c = 2;
+        command = 2;
     }
     public void Stops()
     {
-        c = 1;
+        command = 1;
     }
 }
