@@ -25,7 +25,7 @@ public class Achievement : MonoBehaviour
         achi.GetComponentInChildren<Text>().text = achievements[index].text.ToString();
 
         GameObject hand = GameObject.FindGameObjectWithTag("AchievementSlider");
-        hand.GetComponent<Image>().fillAmount = (float)achievements[index].done / (float)achievements[index].toDo;
+        hand.GetComponent<Image>().fillAmount = (float)achievements[index].done / achievements[index].toDo;
         hand.tag = "Untagged";
         hand = GameObject.FindGameObjectWithTag("Achieve");
         hand.GetComponentInChildren<Text>().text = achievements[index].done.ToString() + "/ \n" + achievements[index].toDo.ToString();
@@ -39,8 +39,8 @@ public class Achievement : MonoBehaviour
         if (achievements[index].achievementDone)
         {
             achievements[index].done = achievements[index].toDo;
-            hand.transform.Find("Check").GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
-            hand.transform.Find("To Do").GetComponent<RectTransform>().localScale = new Vector3(0f, 0f, 0f);
+            hand.transform.Find("Check").GetComponent<RectTransform>().localScale = Vector3.one;
+            hand.transform.Find("To Do").GetComponent<RectTransform>().localScale = Vector3.zero;
         }
         hand.tag = "Untagged";
     }

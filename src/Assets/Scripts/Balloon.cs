@@ -53,7 +53,7 @@ public class Balloon : MonoBehaviour
             //that is image on the balloon pops
             GameObject hand = Instantiate(popUp, transform.position, Quaternion.identity);
             hand.GetComponent<ParticleSystemRenderer>().material = gameObject.GetComponent<Renderer>().material;
-            GameObject go = Instantiate(floatingText, transform.position + new Vector3(0f,1f,0f), Quaternion.identity);
+            GameObject go = Instantiate(floatingText, transform.position + Vector3.up, Quaternion.identity);
             
             gameManager.statsValue[2]++;
             for (int i = 0; i < achievement.achievements.Length; i++)

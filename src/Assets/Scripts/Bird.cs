@@ -73,7 +73,7 @@ public class Bird : MonoBehaviour
         if (other.gameObject.tag == "Throwables" && !dead)
         {
             //To create floating text
-            GameObject go = Instantiate(floatingText, transform.position + new Vector3(0f, 1f, 0f), Quaternion.identity);
+            GameObject go = Instantiate(floatingText, transform.position + Vector3.up, Quaternion.identity);
             gameManager.statsValue[3]++;
             //To play a sound when bird is hit
             if (audioManager.soundActive)

@@ -31,10 +31,10 @@ public class GameStage : MonoBehaviour
         else if (uiCanvas.activeSelf)
         {
             stage = 2;
-            menuCanvas.transform.Find("Option Panel").GetComponent<RectTransform>().localScale = new Vector3(0, 0, 0);
-            menuCanvas.transform.Find("Credits Panel").GetComponent<RectTransform>().localScale = new Vector3(0, 0, 0);
-            menuCanvas.transform.Find("Stats Panel").GetComponent<RectTransform>().localScale = new Vector3(0, 0, 0);
-            menuCanvas.transform.Find("Achievements Panel").GetComponent<RectTransform>().localScale = new Vector3(0, 0, 0);
+            menuCanvas.transform.Find("Option Panel").GetComponent<RectTransform>().localScale = Vector3.zero;
+            menuCanvas.transform.Find("Credits Panel").GetComponent<RectTransform>().localScale = Vector3.zero;
+            menuCanvas.transform.Find("Stats Panel").GetComponent<RectTransform>().localScale = Vector3.zero;
+            menuCanvas.transform.Find("Achievements Panel").GetComponent<RectTransform>().localScale = Vector3.zero;
         }
     }
 
