@@ -277,7 +277,6 @@ public class PowerUps : MonoBehaviour
         localTSimer = timerStopTimer;
         localSoTimer = multiplierTimer;
         localBSTimer = balloonScreenTimer;
-        localBSTimer = balloonScreenTimer;
         localFRimer = fastRateTimer;
 
         scoreMultiplier = false;

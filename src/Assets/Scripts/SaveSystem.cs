@@ -21,9 +21,7 @@ public static class SaveSystem
         {
             try
             {
-                Data data = JsonUtility.FromJson<Data>(File.ReadAllText(path));
-
-                return data;
+                return JsonUtility.FromJson<Data>(File.ReadAllText(path));
             }
             catch (System.ArgumentException)
             {
